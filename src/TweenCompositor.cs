@@ -48,7 +48,7 @@ public class TweenCompositor
         }
     }
 
-    public TweenCompositor Apply(GameObject go, System.Action onFinished)
+    public TweenCompositor Apply(GameObject go, System.Action onFinished = null)
     {
         // With no steps queued, onFinished is never called.
         if (m_closures.Count > 0)
