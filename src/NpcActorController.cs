@@ -65,7 +65,7 @@ public class NpcActorController : ActorController
 			targetDir.x = -1;
 			adjust = true;
 		}
-		if (targetDir.x < 0 && (mapRect.xMin + actor.Radius - 0.1f) > pos.x) {
+		if (targetDir.x < 0 && (mapRect.xMin + actor.Radius + 0.1f) > pos.x) {
 			targetDir.x = 1;
 			adjust = true;
 		}
@@ -73,7 +73,7 @@ public class NpcActorController : ActorController
 			targetDir.y = -1;
 			adjust = true;
 		}
-		if (targetDir.y < 0 && (mapRect.yMin + actor.Radius - 0.1f) > pos.y) {
+		if (targetDir.y < 0 && (mapRect.yMin + actor.Radius + 0.1f) > pos.y) {
 			targetDir.y = 1;
 			adjust = true;
 		}

@@ -11,7 +11,7 @@ static class Play
 
 	public static string Launch (string dataPath = null, string settings = SoundOn)
 	{
-		UnityEngine.Random.InitState (3);
+		UnityEngine.Random.InitState (15);
 		if (dataPath == null) {
 			dataPath = Path.Combine (Path.GetTempPath (), "game-tests-" + Guid.NewGuid ().ToString ("N"));
 			Directory.CreateDirectory (dataPath);

@@ -35,11 +35,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame: Start, FixedUpdate, the 2D trigger messages, Update, coroutines, the tweens'
+		/// One frame of 0.02 s: Start, FixedUpdate, the 2D trigger messages, Update, coroutines, the tweens'
 		/// Update, then the frame's destroys.
 		/// </summary>
 		public static void RunFrame ()
 		{
+			// What the host destroyed between frames, as a button does during a frame, is gone
+			// before this one.
+			DestroyQueued ();
 			frameCount++;
 			RunStarts ();
 			Send ("FixedUpdate", false);
@@ -54,11 +57,16 @@ namespace UnityEngine
 				}
 			}
 			Send ("Update", true);
+			DestroyQueued ();
+			Input.EndFrame ();
+		}
+
+		private static void DestroyQueued ()
+		{
 			foreach (Object obj in m_destroys.ToArray ()) {
 				DestroyNow (obj);
 			}
 			m_destroys.Clear ();
-			Input.EndFrame ();
 		}
 
 		private static void RunStarts ()

@@ -334,7 +334,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Random
 	{
-		private static System.Random m_random = new System.Random (3);
+		private static System.Random m_random = new System.Random (15);
 
 		public static void InitState (int seed)
 		{
