@@ -15,23 +15,6 @@ public class GameTests
 	}
 
 	/// <summary>
-	/// Plays, with no disc or pellet within 4 units of the player.
-	/// </summary>
-	public static string Playing ()
-	{
-		string dataPath = Play.Launch ();
-		Play.Click ("GameStartPanel", "onPlay");
-		Vector2 at = Play.Player.transform.localPosition;
-		foreach (Actor actor in Object.FindObjectsOfType<Actor> ()) {
-			while (actor != Play.Player && Vector2.Distance (actor.transform.localPosition, at) < 4 + actor.Radius) {
-				actor.transform.localPosition = new Vector3 (UnityEngine.Random.Range (-45, 45), UnityEngine.Random.Range (-25, 25), -1);
-			}
-		}
-		Play.Frames (1);
-		return dataPath;
-	}
-
-	/// <summary>
 	/// The last NPC added, with the given strategy, in the prepare state where nothing else runs.
 	/// </summary>
 	static NpcActorController Npc (float x, float y, float radius)
@@ -79,7 +62,7 @@ public class GameTests
 	[Fact]
 	public void Play_FillsTheMapAndFollowsThePlayer ()
 	{
-		Playing ();
+		Play.Playing ();
 		Assert.Equal (GameRuntime.State.PLAYING, GameRuntime.Instance.state);
 		Assert.Equal (51, ActorManager.Instance.GetActors ().Count);
 		Assert.Contains (Play.Player, ActorManager.Instance.GetActors ());
@@ -95,7 +78,7 @@ public class GameTests
 	[Fact]
 	public void Steer_JoystickTurnsAndMovesThePlayer ()
 	{
-		Playing ();
+		Play.Playing ();
 		Input.SetMouse (true, new Vector3 (400, 300, 0));
 		Play.Frames (1);
 		Assert.NotNull (GameObject.Find ("Visual"));
@@ -132,7 +115,7 @@ public class GameTests
 	[Fact]
 	public void EatFood_GrowsByAreaAndMovesThePellet ()
 	{
-		Playing ();
+		Play.Playing ();
 		Actor food = Object.FindObjectsOfType<Actor> ().First (a => a.tag == "Food");
 		food.transform.localPosition = Play.Player.transform.localPosition;
 		string output = Play.Output (() => Play.Frames (1));
@@ -151,7 +134,7 @@ public class GameTests
 	[Fact]
 	public void EatAndBeEaten_LargerEatsSmallerAndPlayerEatenEndsTheGame ()
 	{
-		Playing ();
+		Play.Playing ();
 		Vector3 at = Play.Player.transform.localPosition;
 		ActorManager.Instance.AddNpc (at.x + 0.2f, at.y, 0.3f);
 		Actor small = ActorManager.Instance.GetActors ().Last.Value;
@@ -163,8 +146,7 @@ public class GameTests
 		Assert.Equal (0.5f, ActorManager.Instance.GetActors ().Last.Value.Radius);
 		Assert.Contains ("AudioSource.Play: big", output);
 
-		ActorManager.Instance.AddNpc (at.x, at.y, 3);
-		Play.Frames (2);
+		Play.EatPlayer ();
 		Assert.Equal (GameRuntime.State.GAMEOVER, GameRuntime.Instance.state);
 		Assert.False (Play.Player.gameObject.activeSelf);
 		Assert.True (Play.PanelOn ("GameOverPanel"));
@@ -279,10 +261,8 @@ public class GameTests
 	[Fact]
 	public void BackToStart_ClearsTheMapAndResetsThePlayer ()
 	{
-		Playing ();
-		Vector3 at = Play.Player.transform.localPosition;
-		ActorManager.Instance.AddNpc (at.x, at.y, 3);
-		Play.Frames (2);
+		Play.Playing ();
+		Play.EatPlayer ();
 		Assert.Equal (GameRuntime.State.GAMEOVER, GameRuntime.Instance.state);
 		Play.Click ("GameOverPanel", "onClick");
 		Play.Frames (1);

@@ -23,6 +23,32 @@ static class Play
 		return dataPath;
 	}
 
+	/// <summary>
+	/// Plays, with no disc or pellet within 4 units of the player.
+	/// </summary>
+	public static void Playing ()
+	{
+		Launch ();
+		Click ("GameStartPanel", "onPlay");
+		Vector2 at = Player.transform.localPosition;
+		foreach (Actor actor in UnityEngine.Object.FindObjectsOfType<Actor> ()) {
+			while (actor != Player && Vector2.Distance (actor.transform.localPosition, at) < 4 + actor.Radius) {
+				actor.transform.localPosition = new Vector3 (UnityEngine.Random.Range (-45, 45), UnityEngine.Random.Range (-25, 25), -1);
+			}
+		}
+		Frames (1);
+	}
+
+	/// <summary>
+	/// A disc of radius 3 over the player ends the game.
+	/// </summary>
+	public static void EatPlayer ()
+	{
+		Vector3 at = Player.transform.localPosition;
+		ActorManager.Instance.AddNpc (at.x, at.y, 3);
+		Frames (2);
+	}
+
 	public static void Frames (int count)
 	{
 		for (int i = 0; i < count; ++i) {
