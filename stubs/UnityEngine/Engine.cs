@@ -14,7 +14,7 @@ namespace UnityEngine
 		private static HashSet<(Collider2D, Collider2D)> m_contacts = new HashSet<(Collider2D, Collider2D)> ();
 		private static Dictionary<(System.Type, string, int), MethodInfo> m_methods = new Dictionary<(System.Type, string, int), MethodInfo> ();
 
-		public static int frameCount { get; private set; }
+		internal static int frameCount { get; private set; }
 
 		/// <summary>
 		/// Destroys every object of the scene and starts an empty one at time 0.
