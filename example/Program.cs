@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Launches the game and reads one command a line from standard input until its end or

@@ -23,21 +23,12 @@ public static class Scene
 		map.AddComponent<MapController> ();
 
 		Transform actors = new GameObject ("Actors").transform;
-		GameObject player = Disc ("Player", actors);
+		GameObject player = Disc<PlayerController> ("Player", actors);
 		player.tag = "Player";
-		PlayerController controller = player.AddComponent<PlayerController> ();
-		player.AddComponent<ActorView> ();
-		player.AddComponent<MeshRenderer> ();
-		player.AddComponent<CircleCollider2D> ();
-		player.AddComponent<Rigidbody2D> ();
+		PlayerController controller = player.GetComponent<PlayerController> ();
 		controller.Arrow = Child ("Arrow", player.transform).transform;
 
-		GameObject npc = Disc ("NpcTemplate", actors);
-		npc.AddComponent<NpcActorController> ();
-		npc.AddComponent<ActorView> ();
-		npc.AddComponent<MeshRenderer> ();
-		npc.AddComponent<CircleCollider2D> ();
-		npc.AddComponent<Rigidbody2D> ();
+		GameObject npc = Disc<NpcActorController> ("NpcTemplate", actors);
 
 		GameObject food = new GameObject ("FoodTemplate");
 		food.SetActive (false);
@@ -87,10 +78,19 @@ public static class Scene
 		return go;
 	}
 
-	static GameObject Disc (string name, Transform parent)
+	/// <summary>
+	/// A player or NPC: Actor, its controller, ActorView, MeshRenderer, CircleCollider2D and
+	/// Rigidbody2D.
+	/// </summary>
+	static GameObject Disc<T> (string name, Transform parent) where T : ActorController, new()
 	{
 		GameObject go = Child (name, parent);
 		go.AddComponent<Actor> ();
+		go.AddComponent<T> ();
+		go.AddComponent<ActorView> ();
+		go.AddComponent<MeshRenderer> ();
+		go.AddComponent<CircleCollider2D> ();
+		go.AddComponent<Rigidbody2D> ();
 		return go;
 	}
 }

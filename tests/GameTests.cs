@@ -10,10 +10,6 @@ public class GameTests
 		return Object.FindObjectsOfType<Actor> ().Count (a => a.tag == "Food");
 	}
 
-	static Camera MainCamera {
-		get { return Camera.main; }
-	}
-
 	/// <summary>
 	/// The last NPC added, with the given strategy, in the prepare state where nothing else runs.
 	/// </summary>
@@ -35,12 +31,12 @@ public class GameTests
 		string output = Play.Output (() => Play.Launch ());
 		Assert.Equal (GameRuntime.State.PREPARE, GameRuntime.Instance.state);
 		Assert.Contains ("Request AD", output);
-		Assert.False (MainCamera.GetComponent<AudioSource> ().mute);
+		Assert.False (Camera.main.GetComponent<AudioSource> ().mute);
 		Assert.True (Play.PanelOn ("GameStartPanel"));
 		Assert.False (Play.PanelOn ("GameScenePanel"));
 		Assert.False (Play.PanelOn ("GameOverPanel"));
-		Assert.Equal (3, MainCamera.orthographicSize);
-		Assert.Equal (new Vector3 (0, 0, -10), MainCamera.transform.position);
+		Assert.Equal (3, Camera.main.orthographicSize);
+		Assert.Equal (new Vector3 (0, 0, -10), Camera.main.transform.position);
 		Assert.Equal (0.5f, Play.Player.Radius);
 		Assert.Equal ("Score: 25", PlayerController.Instance.scoreLabel.text);
 	}
@@ -67,10 +63,10 @@ public class GameTests
 		Assert.Equal (51, ActorManager.Instance.GetActors ().Count);
 		Assert.Contains (Play.Player, ActorManager.Instance.GetActors ());
 		Assert.Equal (500, Foods ());
-		Assert.Equal (7, MainCamera.orthographicSize);
+		Assert.Equal (7, Camera.main.orthographicSize);
 		Play.Player.transform.localPosition = new Vector3 (5, 3, -1);
 		Play.Frames (1);
-		Assert.Equal (new Vector3 (5, 3, -10), MainCamera.transform.position);
+		Assert.Equal (new Vector3 (5, 3, -10), Camera.main.transform.position);
 		Assert.True (Play.PanelOn ("GameScenePanel"));
 		Assert.False (Play.PanelOn ("GameStartPanel"));
 	}
@@ -150,9 +146,9 @@ public class GameTests
 		Assert.Equal (GameRuntime.State.GAMEOVER, GameRuntime.Instance.state);
 		Assert.False (Play.Player.gameObject.activeSelf);
 		Assert.True (Play.PanelOn ("GameOverPanel"));
-		float size = MainCamera.orthographicSize;
+		float size = Camera.main.orthographicSize;
 		Play.Frames (10);
-		Assert.Equal (size + 0.2f, MainCamera.orthographicSize, 3);
+		Assert.Equal (size + 0.2f, Camera.main.orthographicSize, 3);
 	}
 
 	[Fact]
@@ -275,6 +271,6 @@ public class GameTests
 		Assert.Equal (new Vector3 (0, 0, -1), Play.Player.transform.localPosition);
 		Assert.True (Play.PanelOn ("GameStartPanel"));
 		Assert.False (Play.PanelOn ("GameOverPanel"));
-		Assert.Equal (3, MainCamera.orthographicSize);
+		Assert.Equal (3, Camera.main.orthographicSize);
 	}
 }

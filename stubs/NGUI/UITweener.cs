@@ -54,11 +54,25 @@ public abstract class UITweener : MonoBehaviour
 	}
 }
 
-public class TweenPosition : UITweener
+/// <summary>
+/// A tween between two values of one kind; Begin starts it from the current value.
+/// </summary>
+public abstract class TweenValue<TV> : UITweener
 {
-	public Vector3 from;
-	public Vector3 to;
+	public TV from;
+	public TV to;
 
+	static protected T Begin<T> (GameObject go, float duration, TV current, TV target) where T : TweenValue<TV>, new()
+	{
+		T comp = UITweener.Begin<T> (go, duration);
+		comp.from = current;
+		comp.to = target;
+		return comp;
+	}
+}
+
+public class TweenPosition : TweenValue<Vector3>
+{
 	protected override void OnUpdate (float factor, bool isFinished)
 	{
 		transform.localPosition = Vector3.Lerp (from, to, factor);
@@ -66,18 +80,12 @@ public class TweenPosition : UITweener
 
 	static public TweenPosition Begin (GameObject go, float duration, Vector3 pos)
 	{
-		TweenPosition comp = UITweener.Begin<TweenPosition> (go, duration);
-		comp.from = go.transform.localPosition;
-		comp.to = pos;
-		return comp;
+		return Begin<TweenPosition> (go, duration, go.transform.localPosition, pos);
 	}
 }
 
-public class TweenScale : UITweener
+public class TweenScale : TweenValue<Vector3>
 {
-	public Vector3 from;
-	public Vector3 to;
-
 	protected override void OnUpdate (float factor, bool isFinished)
 	{
 		transform.localScale = Vector3.Lerp (from, to, factor);
@@ -85,18 +93,12 @@ public class TweenScale : UITweener
 
 	static public TweenScale Begin (GameObject go, float duration, Vector3 scale)
 	{
-		TweenScale comp = UITweener.Begin<TweenScale> (go, duration);
-		comp.from = go.transform.localScale;
-		comp.to = scale;
-		return comp;
+		return Begin<TweenScale> (go, duration, go.transform.localScale, scale);
 	}
 }
 
-public class TweenRotation : UITweener
+public class TweenRotation : TweenValue<Quaternion>
 {
-	public Quaternion from;
-	public Quaternion to;
-
 	protected override void OnUpdate (float factor, bool isFinished)
 	{
 		transform.localRotation = Quaternion.Slerp (from, to, factor);
@@ -104,9 +106,6 @@ public class TweenRotation : UITweener
 
 	static public TweenRotation Begin (GameObject go, float duration, Quaternion rot)
 	{
-		TweenRotation comp = UITweener.Begin<TweenRotation> (go, duration);
-		comp.from = go.transform.localRotation;
-		comp.to = rot;
-		return comp;
+		return Begin<TweenRotation> (go, duration, go.transform.localRotation, rot);
 	}
 }

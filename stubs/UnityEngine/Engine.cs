@@ -63,10 +63,15 @@ namespace UnityEngine
 
 		private static void DestroyQueued ()
 		{
+			if (m_destroys.Count == 0) {
+				return;
+			}
 			foreach (Object obj in m_destroys.ToArray ()) {
 				DestroyNow (obj);
 			}
 			m_destroys.Clear ();
+			m_objects.RemoveAll (o => o.m_destroyed);
+			m_components.RemoveAll (o => o.m_destroyed);
 		}
 
 		private static void RunStarts ()
@@ -97,12 +102,8 @@ namespace UnityEngine
 			if (go != null) {
 				go.transform.parent = null;
 				go.MarkDestroyed ();
-				m_objects.RemoveAll (o => o.m_destroyed);
-				m_components.RemoveAll (o => o.m_destroyed);
 			} else if (c != null) {
-				c.m_destroyed = true;
 				c.gameObject.m_components.Remove (c);
-				m_components.Remove (c);
 			}
 			obj.m_destroyed = true;
 		}
