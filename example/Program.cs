@@ -68,12 +68,14 @@ public static class Program
 		}
 		Console.WriteLine ("state: " + GameRuntime.Instance.state);
 		Console.WriteLine ("score: " + PlayerController.Instance.scoreLabel.text);
-		Console.WriteLine ("player: " + (player.gameObject.activeInHierarchy ? Format (player.transform.position.x, player.transform.position.y, player.Radius) : "hidden"));
+		Material look = player.GetComponent<MeshRenderer> ().material;
+		string avatar = look.mainTexture != null ? look.mainTexture.name : Format (look.color.r, look.color.g, look.color.b);
+		Console.WriteLine ("player: " + (player.gameObject.activeInHierarchy ? Format (player.transform.position.x, player.transform.position.y, player.Radius) + " " + avatar : "hidden"));
 		Console.WriteLine ("actors: " + ActorManager.Instance.GetActors ().Count);
 		Console.WriteLine ("foods: " + foods);
 		Console.WriteLine ("camera: " + Format (camera.transform.position.x, camera.transform.position.y, camera.orthographicSize));
 		Console.WriteLine ("panels: start " + OnOff (Panel ("GameStartPanel")) + ", scene " + OnOff (Panel ("GameScenePanel")) + ", over " + OnOff (Panel ("GameOverPanel")));
-		Console.WriteLine ("sound: " + OnOff (Setting.Instance.SoundEnabled) + ", mute mark " + OnOff (Active ("SoundDisableMark")) + ", random button " + OnOff (Active ("RandomButton")));
+		Console.WriteLine ("sound: " + OnOff (Setting.Instance.SoundEnabled) + ", mute mark " + OnOff (Active ("SoundDisableMark")) + ", random button " + OnOff (Active ("RandomButton")) + ", music " + OnOff (!camera.GetComponent<AudioSource> ().mute));
 		Console.WriteLine ("joystick: " + OnOff (GameObject.Find ("Visual") != null));
 	}
 

@@ -219,7 +219,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		private static string m_dataPath = Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.LocalApplicationData), "unity-player");
+		private static string m_dataPath = Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.LocalApplicationData, System.Environment.SpecialFolderOption.Create), "unity-player");
 
 		/// <summary>
 		/// A writable folder for this user, made when missing.
