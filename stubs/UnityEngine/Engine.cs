@@ -50,9 +50,7 @@ namespace UnityEngine
 			RunStarts ();
 			Send ("Update", false);
 			foreach (Coroutine co in m_coroutines.ToArray ()) {
-				if (co.m_owner.m_destroyed || !co.m_owner.gameObject.activeInHierarchy) {
-					m_coroutines.Remove (co);
-				} else if (co.Ready && !co.Step ()) {
+				if (co.m_owner.m_destroyed || !co.m_owner.gameObject.activeInHierarchy || (co.Ready && !co.Step ())) {
 					m_coroutines.Remove (co);
 				}
 			}
