@@ -47,7 +47,7 @@ public class GameTests
 		Play.Launch ();
 		UnityEngine.Random.InitState (15);
 		string output = Play.Output (Program.Main, "show\nclick GameStartPanel onPlay\nframes 100\npress 400 300\nframes 1\npress 450 300\nframes 50\nshow\n");
-		Assert.Contains ("state: PREPARE\nscore: Score: 25\nplayer: 0.00 0.00 0.50 avatar2\nactors: 0\nfoods: 0\ncamera: 0.00 0.00 3.00\npanels: start on, scene off, over off\nsound: on, mute mark off, random button on, music on\n", output.Replace ("\r", ""));
+		Assert.Contains ("state: PREPARE\nscore: Score: 25\nplayer: 0.00 0.00 0.50 avatar1\nactors: 0\nfoods: 0\ncamera: 0.00 0.00 3.00\npanels: start on, scene off, over off\nsound: on, mute mark off, random button on, music on\n", output.Replace ("\r", ""));
 		Assert.Contains ("state: PLAYING\n", output);
 		Assert.Contains ("actors: 51\nfoods: 500\n", output);
 		Assert.Contains ("joystick: on", output);

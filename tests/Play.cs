@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +13,8 @@ static class Play
 	public static string Launch (string dataPath = null, string settings = SoundOn)
 	{
 		UnityEngine.Random.InitState (15);
+		// A new process has not loaded the avatars yet; a list shuffled by an earlier test would pick another.
+		typeof(MaterialCache).GetField ("textures", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, null);
 		if (dataPath == null) {
 			dataPath = Path.Combine (Path.GetTempPath (), "game-tests-" + Guid.NewGuid ().ToString ("N"));
 			Directory.CreateDirectory (dataPath);
