@@ -79,12 +79,12 @@ public static class Program
 		Console.WriteLine ("joystick: " + OnOff (GameObject.Find ("Visual") != null));
 	}
 
-	static bool Panel (string name)
+	public static bool Panel (string name)
 	{
 		return GameObject.Find (name).GetComponent<UIDialogBase> ().Panel.activeInHierarchy;
 	}
 
-	static bool Active (string name)
+	public static bool Active (string name)
 	{
 		return GameUtils.FindChildRecursive (GameObject.Find ("GameStartPanel").transform, name).gameObject.activeSelf;
 	}

@@ -71,7 +71,7 @@ public static class Scene
 		new GameObject ("GameRuntime").AddComponent<GameRuntime> ();
 	}
 
-	static GameObject Child (string name, Transform parent)
+	public static GameObject Child (string name, Transform parent)
 	{
 		GameObject go = new GameObject (name);
 		go.transform.parent = parent;

@@ -32,9 +32,9 @@ public class GameTests
 		Assert.Equal (GameRuntime.State.PREPARE, GameRuntime.Instance.state);
 		Assert.Contains ("Request AD", output);
 		Assert.False (Camera.main.GetComponent<AudioSource> ().mute);
-		Assert.True (Play.PanelOn ("GameStartPanel"));
-		Assert.False (Play.PanelOn ("GameScenePanel"));
-		Assert.False (Play.PanelOn ("GameOverPanel"));
+		Assert.True (Program.Panel ("GameStartPanel"));
+		Assert.False (Program.Panel ("GameScenePanel"));
+		Assert.False (Program.Panel ("GameOverPanel"));
 		Assert.Equal (3, Camera.main.orthographicSize);
 		Assert.Equal (new Vector3 (0, 0, -10), Camera.main.transform.position);
 		Assert.Equal (0.5f, Play.Player.Radius);
@@ -67,8 +67,8 @@ public class GameTests
 		Play.Player.transform.localPosition = new Vector3 (5, 3, -1);
 		Play.Frames (1);
 		Assert.Equal (new Vector3 (5, 3, -10), Camera.main.transform.position);
-		Assert.True (Play.PanelOn ("GameScenePanel"));
-		Assert.False (Play.PanelOn ("GameStartPanel"));
+		Assert.True (Program.Panel ("GameScenePanel"));
+		Assert.False (Program.Panel ("GameStartPanel"));
 	}
 
 	[Fact]
@@ -145,7 +145,7 @@ public class GameTests
 		Play.EatPlayer ();
 		Assert.Equal (GameRuntime.State.GAMEOVER, GameRuntime.Instance.state);
 		Assert.False (Play.Player.gameObject.activeSelf);
-		Assert.True (Play.PanelOn ("GameOverPanel"));
+		Assert.True (Program.Panel ("GameOverPanel"));
 		float size = Camera.main.orthographicSize;
 		Play.Frames (10);
 		Assert.Equal (size + 0.2f, Camera.main.orthographicSize, 3);
@@ -269,8 +269,8 @@ public class GameTests
 		Assert.True (Play.Player.gameObject.activeSelf);
 		Assert.Equal (0.5f, Play.Player.Radius);
 		Assert.Equal (new Vector3 (0, 0, -1), Play.Player.transform.localPosition);
-		Assert.True (Play.PanelOn ("GameStartPanel"));
-		Assert.False (Play.PanelOn ("GameOverPanel"));
+		Assert.True (Program.Panel ("GameStartPanel"));
+		Assert.False (Program.Panel ("GameOverPanel"));
 		Assert.Equal (3, Camera.main.orthographicSize);
 	}
 }

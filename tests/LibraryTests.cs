@@ -14,13 +14,6 @@ public class LibraryTests
 		public override void OnBackKey () { log += "back "; }
 	}
 
-	static GameObject Child (string name, Transform parent)
-	{
-		GameObject go = new GameObject (name);
-		go.transform.parent = parent;
-		return go;
-	}
-
 	static Animation Clips (GameObject go, string name)
 	{
 		Animation anim = go.AddComponent<Animation> ();
@@ -32,7 +25,7 @@ public class LibraryTests
 	static Probe Dialog (string name)
 	{
 		GameObject go = new GameObject (name);
-		Clips (Child ("Panel", go.transform), name + " appear");
+		Clips (Scene.Child ("Panel", go.transform), name + " appear");
 		return go.AddComponent<Probe> ();
 	}
 
@@ -147,7 +140,7 @@ public class LibraryTests
 		TweenVolume.Begin (go, 0, 0.5f);
 		Assert.Equal (0.5f, source.volume);
 		Assert.True (source.enabled);
-		AudioSource inChild = Child ("child", new GameObject ("parent").transform).AddComponent<AudioSource> ();
+		AudioSource inChild = Scene.Child ("child", new GameObject ("parent").transform).AddComponent<AudioSource> ();
 		TweenVolume.Begin (inChild.transform.parent.gameObject, 0, 0.3f);
 		Assert.Equal (0.3f, inChild.volume);
 
@@ -165,9 +158,9 @@ public class LibraryTests
 	{
 		Play.Launch ();
 		Transform root = new GameObject ("root").transform;
-		Transform deep = Child ("target", Child ("a", root).transform).transform;
+		Transform deep = Scene.Child ("target", Scene.Child ("a", root).transform).transform;
 		Assert.Same (deep, GameUtils.FindChildRecursive (root, "target"));
-		Transform later = Child ("target", root).transform;
+		Transform later = Scene.Child ("target", root).transform;
 		Assert.Same (later, GameUtils.FindChildRecursive (root, "target"));
 		Assert.Null (GameUtils.FindChildRecursive (root, "none"));
 		GameUtils.RemoveAllChildren (root);
@@ -206,7 +199,7 @@ public class LibraryTests
 	public void GameUtils_PlacesIconsInARow ()
 	{
 		Play.Launch ();
-		GameObject icon = Child ("icon", new GameObject ("row").transform);
+		GameObject icon = Scene.Child ("icon", new GameObject ("row").transform);
 		Transform row = icon.transform.parent;
 		float[] Xs () { return Enumerable.Range (0, row.childCount).Where (i => row.GetChild (i).gameObject.activeSelf).Select (i => row.GetChild (i).localPosition.x).ToArray (); }
 		GameUtils.PlaceIcons (icon, new Vector3 (0, 5, 0), 3, 2, TextAlignment.Left);

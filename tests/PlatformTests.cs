@@ -6,11 +6,6 @@ using Xunit;
 
 public class PlatformTests
 {
-	static bool Marked (string name)
-	{
-		return GameUtils.FindChildRecursive (GameObject.Find ("GameStartPanel").transform, name).gameObject.activeSelf;
-	}
-
 	[Fact]
 	public void Sound_ClickTurnsItOffForThisAndTheNextLaunch ()
 	{
@@ -18,10 +13,10 @@ public class PlatformTests
 		string settings = Path.Combine (dataPath, "settings.txt");
 		Play.Click ("GameStartPanel", "onSound");
 		Assert.Contains ("\"SoundEnabled\":false", File.ReadAllText (settings));
-		Assert.True (Marked ("SoundDisableMark"));
+		Assert.True (Program.Active ("SoundDisableMark"));
 
 		Play.Launch (dataPath);
-		Assert.True (Marked ("SoundDisableMark"));
+		Assert.True (Program.Active ("SoundDisableMark"));
 		Setting loaded = new Setting ();
 		loaded.Load ();
 		Assert.False (loaded.SoundEnabled);
@@ -35,7 +30,7 @@ public class PlatformTests
 
 		Play.Click ("GameStartPanel", "onSound");
 		Assert.Contains ("\"SoundEnabled\":true", File.ReadAllText (settings));
-		Assert.False (Marked ("SoundDisableMark"));
+		Assert.False (Program.Active ("SoundDisableMark"));
 	}
 
 	[Fact]
@@ -78,12 +73,12 @@ public class PlatformTests
 			Play.Click ("GameStartPanel", "onRandom");
 			bool avatar = material.mainTexture != null && material.mainTexture.name.StartsWith ("avatar") && material.color.r == 1 && material.color.b == 1;
 			Assert.True (avatar || material.mainTexture == null);
-			Assert.Equal (i < 5, Marked ("RandomButton"));
+			Assert.Equal (i < 5, Program.Active ("RandomButton"));
 		}
 		Play.Click ("GameStartPanel", "onPlay");
 		Play.EatPlayer ();
 		Play.Click ("GameOverPanel", "onClick");
-		Assert.True (Marked ("RandomButton"));
+		Assert.True (Program.Active ("RandomButton"));
 	}
 
 	[Fact]

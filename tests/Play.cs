@@ -68,11 +68,6 @@ static class Play
 		get { return ActorManager.Instance.PlayerObject; }
 	}
 
-	public static bool PanelOn (string name)
-	{
-		return GameObject.Find (name).GetComponent<UIDialogBase> ().Panel.activeSelf;
-	}
-
 	/// <summary>
 	/// Runs the action with the given standard input and gives what it wrote to standard output
 	/// and standard error.
