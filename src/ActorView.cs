@@ -13,11 +13,12 @@ public class ActorView : MonoBehaviour
 
     void CreateMesh()
     {
-        // Later instances reuse the shared mesh, so this object must not already have a
-        // MeshFilter, or AddComponent returns null.
+        // Later instances reuse the shared mesh, in the MeshFilter they already have (AddComponent
+        // returns null then) or in a new one.
         if (mesh != null)
         {
-            gameObject.AddComponent<MeshFilter>().mesh = mesh;
+            MeshFilter own = GetComponent<MeshFilter>();
+            (own != null ? own : gameObject.AddComponent<MeshFilter>()).mesh = mesh;
             return ;
         }
 

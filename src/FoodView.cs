@@ -15,9 +15,10 @@ public class FoodView : MonoBehaviour
     {
         if (mesh != null)
         {
-            // This has to run before any MeshFilter is added, since AddComponent returns null when
-            // one already exists.
-            gameObject.AddComponent<MeshFilter>().mesh = mesh;
+            // A pellet that already has a MeshFilter (AddComponent returns null then) takes the
+            // shared mesh in it.
+            MeshFilter own = GetComponent<MeshFilter>();
+            (own != null ? own : gameObject.AddComponent<MeshFilter>()).mesh = mesh;
             return;
         }
 

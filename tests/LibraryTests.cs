@@ -257,11 +257,15 @@ public class LibraryTests
 		Play.Playing ();
 		Mesh disc = Play.Player.GetComponent<MeshFilter> ().mesh;
 		Assert.Equal (60, disc.triangles.Length / 3);
-		Assert.All (Object.FindObjectsOfType<NpcActorController> (), npc => Assert.All (npc.GetComponents<MeshFilter> (), f => Assert.Same (disc, f.mesh)));
+		Assert.All (Object.FindObjectsOfType<NpcActorController> (), npc => Assert.Same (disc, npc.GetComponent<MeshFilter> ().mesh));
 		Actor[] foods = Object.FindObjectsOfType<Actor> ().Where (a => a.tag == "Food").ToArray ();
 		Mesh pellet = foods [0].GetComponent<MeshFilter> ().mesh;
 		Assert.Equal (10, pellet.triangles.Length / 3);
 		Assert.All (foods, f => Assert.Same (pellet, f.GetComponent<MeshFilter> ().mesh));
+		// A copy of a pellet, like a prefab, already carries its MeshFilter.
+		GameObject copy = (GameObject)Object.Instantiate (foods [0].gameObject);
+		Play.Frames (1);
+		Assert.Same (pellet, copy.GetComponent<MeshFilter> ().mesh);
 		Color a = foods [0].GetComponent<MeshRenderer> ().material.color, b = foods [1].GetComponent<MeshRenderer> ().material.color;
 		Assert.NotEqual (a, b);
 		Assert.InRange (Mathf.Max (a.r, Mathf.Max (a.g, a.b)), 0, 0.5f);

@@ -170,6 +170,10 @@ namespace UnityEngine
 
 		public T AddComponent<T> () where T : Component, new()
 		{
+			// An object holds one MeshFilter at most: a second one is refused with null.
+			if (typeof(T) == typeof(MeshFilter) && GetComponent<MeshFilter> () != null) {
+				return null;
+			}
 			T c = new T ();
 			Attach (c);
 			AwakeTree ();
