@@ -109,7 +109,7 @@ public class Actor : MonoBehaviour {
 
 				// MaxDirChange limits how far the unit direction may shift per second; e.g. 1.0 at
 				// 0.02 s allows 0.02 per step.
-				float maxDelta = Time.smoothDeltaTime * MaxDirChange;
+				float maxDelta = Time.fixedDeltaTime * MaxDirChange;
 				float len = delta.magnitude;
 				if(len > maxDelta){
 					delta *= maxDelta / len;

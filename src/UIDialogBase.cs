@@ -146,15 +146,16 @@ public class UIDialogBase : MonoBehaviour
     }
 
     /// <summary>
-    /// PopThis runs before the callback, and the callback is cleared afterwards so a second Close
-    /// cannot call it again.
+    /// PopThis runs before the callback, and the callback is cleared before it runs so a second
+    /// Close cannot call it again, while one that the callback sets through Show stays.
     /// </summary>
     public virtual void Close(int iFlag)
     {
         PopThis();
-        if (onCompleteCallback != null)
-            onCompleteCallback(iFlag);
+        OnComplete callback = onCompleteCallback;
         onCompleteCallback = null;
+        if (callback != null)
+            callback(iFlag);
     }
 
     public virtual void OnBackKey() 
