@@ -32,10 +32,9 @@ public class ActorView : MonoBehaviour
         }
 
         mesh = new Mesh();
-        // 180 equals SEGS * 3 (60 * 3), so these arrays have to be resized if SEGS changes.
-        var uv1 = new Vector2[180];
-        var uv2 = new Vector2[180];
-        int[] tri = new int[180];
+        var uv1 = new Vector2[SEGS * 3];
+        var uv2 = new Vector2[SEGS * 3];
+        int[] tri = new int[SEGS * 3];
         for (int i = 0; i < SEGS; ++i )
         {
             float a0 = i * Mathf.PI * 2 / SEGS;
