@@ -16,7 +16,7 @@ public class TweenCompositor
     /// </summary>
     private void ApplyStep(GameObject go, System.Action onFinished, int index)
     {
-        UITweener tw = (UITweener)m_closures[index](go);
+        UITweener tw = m_closures[index](go);
         // Only the last step reports completion; a null callback leaves its onFinished untouched.
         if (index == m_closures.Count - 1)
         {
@@ -40,11 +40,11 @@ public class TweenCompositor
     static public void StopTweens(GameObject go)
     {
         var tweens = go.GetComponents<UITweener>();
-        foreach (var i in tweens)
+        foreach (var tween in tweens)
         {
             // Destroy takes effect at the end of the frame, so these components still exist for
             // the rest of this frame.
-            Object.Destroy(i);
+            Object.Destroy(tween);
         }
     }
 
