@@ -84,11 +84,11 @@ public class ActorManager : Singleton<ActorManager>
 		// Food is never destroyed or listed as an actor; it moves to a new random spot, so the
 		// food count stays at FOOD_COUNT.
 		if (actor.tag == "Food") {// this is food object, just put it to other place, and icrease count
-			Vector3 localPosConfig = actor.transform.localPosition;
+			Vector3 localPos = actor.transform.localPosition;
 			Vector2 pos = Singleton<GameMap>.Instance.GetRandomPosInsideMap(0.1f);
-			localPosConfig.x = pos.x;
-			localPosConfig.y = pos.y;
-			actor.transform.localPosition = localPosConfig;
+			localPos.x = pos.x;
+			localPos.y = pos.y;
+			actor.transform.localPosition = localPos;
 
 		} else {// Actor
 			// Removing an actor that is not in the list does nothing.
@@ -96,9 +96,9 @@ public class ActorManager : Singleton<ActorManager>
 			if (actor != PlayerObject) {// delete this NPC and spawn a new NPC
 				// Each eaten NPC is replaced at once, so the NPC count stays at NPC_COUNT.
 				Destroy (actor.gameObject);
-				float r2 = UnityEngine.Random.Range (0.5f, 0.5f);
-				Vector2 randomPosition = Singleton<GameMap>.Instance.GetRandomPosInsideMap (r2);
-				AddNpc (randomPosition.x, randomPosition.y, r2);
+				float radius = UnityEngine.Random.Range (0.5f, 0.5f);
+				Vector2 randomPosition = Singleton<GameMap>.Instance.GetRandomPosInsideMap (radius);
+				AddNpc (randomPosition.x, randomPosition.y, radius);
 			} else {// game end
 				// The player object is only hidden, so onGamePrepare can reuse it.
 				PlayerObject.gameObject.SetActive (false);
@@ -142,9 +142,9 @@ public class ActorManager : Singleton<ActorManager>
 		for (int i = 0; i < NPC_COUNT; i++) {
 			// Starting NPCs range from the player's starting radius 0.5 up to 3.5, and each spawns
 			// at least its radius away from the edge.
-			float r2 = UnityEngine.Random.Range (0.5f, 3.5f);
-			Vector2 randomPosition = map.GetRandomPosInsideMap(r2);
-			AddNpc(randomPosition.x, randomPosition.y, r2);
+			float radius = UnityEngine.Random.Range (0.5f, 3.5f);
+			Vector2 randomPosition = map.GetRandomPosInsideMap(radius);
+			AddNpc(randomPosition.x, randomPosition.y, radius);
 		}
 	}
 

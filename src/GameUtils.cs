@@ -155,12 +155,12 @@ public class GameUtils
         Vector3 v = ray.origin - vCenter;
         float sdist = 2 * Vector3.Dot(v, ray.direction);
         float sqrdist = v.sqrMagnitude - fRadius * fRadius;
-        float i = sdist * sdist - 4 * lensqr * sqrdist;
-        if (i < 0)
+        float discriminant = sdist * sdist - 4 * lensqr * sqrdist;
+        if (discriminant < 0)
             return false;
         // The smaller root, the nearer hit along the line; it can be negative when the origin is
         // inside or the sphere is behind. vInter is written only when this returns true.
-        float res = (-sdist - Mathf.Sqrt(i)) / (2 * lensqr);
+        float res = (-sdist - Mathf.Sqrt(discriminant)) / (2 * lensqr);
         vInter = ray.origin + ray.direction * res;
         return true;
     }
